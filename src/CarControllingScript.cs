@@ -53,6 +53,7 @@ public class CarControllingScript : MonoBehaviour {
 	[Header ("On Lap Completed Buttons")]
 	public GameObject freeCoinsBtn;
 	public GameObject freeCoinsDialog;
+	public GameObject rewardedVideoDialog;
 	public GameObject settingsBtn;
 	public AudioSource clickSound;
 	public GameObject settingsDialog;
@@ -414,16 +415,17 @@ public class CarControllingScript : MonoBehaviour {
 	}
 	public void getFreeCoins()
 	{
-		selectionSceneScript.instance.clickSound.Play ();
-		selectionSceneScript.instance.rewardedVideoDialog.SetActive (true);
+		clickSound.Play ();
+		rewardedVideoDialog.SetActive (true);
 	}
 
 	public void RewardedVideoYes()
 	{
-		selectionSceneScript.instance.clickSound.Play ();
+		clickSound.Play ();
 		if (ConsoliAds.Instance.IsRewardedVideoAvailable(5))
 		{
 			ConsoliAds.Instance.ShowRewardedVideo(5);
+			ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBack;
 			ConsoliAds.onRewardedVideoAdCompletedEvent += RewardedVideoCallBack;
 		}
 		else
@@ -432,6 +434,11 @@ public class CarControllingScript : MonoBehaviour {
 	}
 	void RewardedVideoCallBack()
 	{
+		ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBack;
+		int totalCoins = PlayerPrefs.GetInt ("myGameCoins") + 5000;
+		totalAchievedCoins.text = totalCoins.ToString ();
+		totalAchievedCoins_Pause.text = totalCoins.ToString ();
+		PlayerPrefs.SetInt ("myGameCoins", totalCoins);
 	}
 	public void carSteeringSettings(Button btn)
 	{
@@ -501,7 +508,7 @@ public class CarControllingScript : MonoBehaviour {
 	public void settingSaveBtn()
 	{
 		clickSound.Play ();
-		selectionSceneScript.instance.settingsDialog.SetActive (false);
+		settingsDialog.SetActive (false);
 		settingsBtn.GetComponent <Button>().enabled = true;
 		freeCoinsBtn.GetComponent<Button> ().enabled = true;
 
@@ -517,6 +524,7 @@ public class CarControllingScript : MonoBehaviour {
 	public void rateUsFun()
 	{
 		clickSound.Play ();
+		Application.OpenURL("https://play.google.com/store/apps/details?id=com.example.driftcar");
 	}
 
 	public void noBtnDialogs(GameObject obj)

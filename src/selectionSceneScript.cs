@@ -825,9 +825,9 @@ public class selectionSceneScript : MonoBehaviour
         {
             int cash = int.Parse(totalAchievedCoins.text);
             cash -= carCoins[index_Car];
-            // For example, 12000 with a price of 8000 shows 4000. Only the label and the unlock
-            // key are written.
+            // For example, 12000 with a price of 8000 shows and stores 4000, with the unlock key.
             totalAchievedCoins.text = cash.ToString();
+            PlayerPrefs.SetInt("myGameCoins", cash);
             PlayerPrefs.SetInt("UnlockedCar_" + index_Car, 1);
             coinsDialog.SetActive(false);
             buyBtn.GetComponent<Button>().enabled = false;
@@ -855,6 +855,7 @@ public class selectionSceneScript : MonoBehaviour
             int cash = int.Parse(totalAchievedCoins.text);
             cash -= trackCoins[index_Track];
             totalAchievedCoins.text = cash.ToString();
+            PlayerPrefs.SetInt("myGameCoins", cash);
             // Same flow as yesBtn_Cars, for the track at index_Track.
             PlayerPrefs.SetInt("UnlockedTrack_" + index_Track, 1);
             trackCoinsDialog.SetActive(false);
@@ -948,6 +949,7 @@ public class selectionSceneScript : MonoBehaviour
     /// </summary>
     void RewardedVideoCallBack()
     {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= RewardedVideoCallBack;
         int totalCoins = PlayerPrefs.GetInt("myGameCoins");
         totalCoins += 5000;
         instance.totalAchievedCoins.text = totalCoins.ToString();
