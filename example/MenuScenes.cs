@@ -81,7 +81,10 @@ public static partial class Scenes
         m.trackCoins = new List<int> { 0, 5000, 8000, 10000, 12000, 15000 };
         m.myTracks = new List<GameObject>();
         for (int i = 0; i < tracks.Count; i++)
-            m.myTracks.Add(Obj("track" + i, trackCanvas, true, i == 0 ? 0 : 150));
+        {
+            m.myTracks.Add(Label("track" + i, trackCanvas, m.trackNames[i]).gameObject);
+            m.myTracks[i].transform.position = new Vector3(i == 0 ? 0 : 150, 0, 0);
+        }
         m.nextBtn_Tracks = Btn("nextBtn_Tracks", trackCanvas, m.nextBtnFun_Tracks);
         m.backBtn_Tracks = Btn("backBtn_Tracks", trackCanvas, m.backBtnFun_Tracks, 0, 0, false);
         m.buyBtn_Tracks = Btn("buyBtn_Tracks", trackCanvas, m.buyBtnTracks_fun);

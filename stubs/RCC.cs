@@ -6,13 +6,13 @@ public class RCC_Settings
 {
     public static readonly RCC_Settings Instance = new RCC_Settings();
     public bool useAccelerometerForSteering;
-    public bool useSteeringWheelForSteering = true;
+    public bool useSteeringWheelForSteering;
 }
 
 public class RCC_Camera : MonoBehaviour
 {
     public Transform playerCar;
-    public float TPSDistance = 8;
+    public float TPSDistance;
 }
 
 public class RCC_CarControllerV3 : MonoBehaviour

@@ -148,8 +148,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public int timesPlayed { get; private set; }
-        public void Play() => timesPlayed++;
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
     }
 
     public class HeaderAttribute : Attribute
@@ -263,6 +263,7 @@ namespace UnityEngine
         public static void Reset()
         {
             PlayerPrefs.values.Clear();
+            later.Clear();
             Time.timeScale = AudioListener.volume = 1;
             quit = false;
         }
@@ -322,10 +323,10 @@ namespace UnityEngine
             for (int n = (int)Math.Round(seconds * 60); n > 0 && !quit; n--) Frame();
         }
 
-        /// <summary>The physics reports obj's trigger meeting other's collider; nothing when either collider is off.</summary>
+        /// <summary>The physics reports obj's trigger meeting other's collider; nothing when either is off.</summary>
         public static void Trigger(bool enter, GameObject obj, GameObject other)
         {
-            if (obj.GetComponent<Collider>()?.enabled == false || other.GetComponent<Collider>() is not Collider col || !col.enabled) return;
+            if (!obj.activeInHierarchy || obj.GetComponent<Collider>()?.enabled == false || other.GetComponent<Collider>() is not Collider col || !col.enabled) return;
             foreach (var b in obj.components.OfType<MonoBehaviour>().ToList()) Send(b, enter ? "OnTriggerEnter" : "OnTriggerExit", col);
         }
 

@@ -54,7 +54,7 @@ public class MenuTests : Game
     }
 
     [Fact]
-    public void CarCarouselEndsDisableTheirArrowAtHalfAlpha()
+    public void CarouselEndsDisableTheirArrowAtHalfAlpha()
     {
         Assert.False(Pressable("backBtn"));
         Do("click nextBtn", "wait 1", "click nextBtn", "wait 1", "click nextBtn", "wait 1");
@@ -65,6 +65,10 @@ public class MenuTests : Game
         Assert.False(Pressable("backBtn"));
         Assert.Equal(0.5f, O("backBtn").GetComponent<Image>().color.a);
         Assert.True(Pressable("nextBtn"));
+        Do("click next");
+        for (int i = 0; i < 5; i++) Do("click nextBtn_Tracks", "wait 1");
+        Assert.False(Pressable("nextBtn_Tracks"));
+        Assert.Equal(0.5f, O("nextBtn_Tracks").GetComponent<Image>().color.a);
     }
 
     [Fact]

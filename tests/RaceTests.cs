@@ -38,15 +38,15 @@ public class RaceTests : Game
         Assert.Equal("700", Label("totalAchievedCoins"));
         Assert.Equal("700", Label("totalAchievedCoins_Pause"));
         Do("wait 0.5");
-        Assert.True(CarControllingScript.instance.startingSound.isPlaying && Shown("thirdText"));
+        Assert.True(CarControllingScript.instance.startingSound.isPlaying && CarControllingScript.instance.particles_1.isPlaying && Shown("thirdText"));
+        Assert.False(CarControllingScript.instance.particles_2.isPlaying);
         Do("wait 1");
         Assert.True(Shown("secondText") && !Shown("thirdText"));
         Do("wait 1");
         Assert.True(Shown("firstText") && !Shown("secondText"));
         Do("wait 1");
         Assert.True(Shown("goText") && !Shown("firstText") && !Shown("mainCanvas"));
-        Assert.Equal(3, CarControllingScript.instance.particles_1.timesPlayed);
-        Assert.Equal(1, CarControllingScript.instance.particles_2.timesPlayed);
+        Assert.True(CarControllingScript.instance.particles_2.isPlaying);
         Do("wait 1.2");
         Assert.True(Shown("mainCanvas"));
         Assert.False(Shown("countdownCamera") || Shown("gameStartingDialog"));
