@@ -177,7 +177,7 @@ public class selectionSceneScript : MonoBehaviour
         // Endless pulse on the free coins button. Ping-pong between the current scale and 1.02.
         iTween.ScaleTo(freeCoinsBtn, iTween.Hash("x", 1.02f, "y", 1.02f,
             "time", 0.5f, "easetype", iTween.EaseType.linear, "looptype", iTween.LoopType.pingPong, "islocal", true));
-        if(GameManager.isSoundActive)
+        if(GameManager.volumeFlag)
         {
             AudioListener.volume = 1;
             // The knob positions ±41 must match the ones used by musicSoundsToggle. The high speed

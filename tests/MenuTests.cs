@@ -22,7 +22,7 @@ public class MenuTests : Game
     [Fact]
     public void MenuShowsStoredCoinsStatsAndSettingsAndKeepsMoving()
     {
-        GameManager.isSoundActive = GameManager.isSteeringModeControlling = GameManager.isSkidmarksActive = false;
+        GameManager.volumeFlag = GameManager.isSteeringModeControlling = GameManager.isSkidmarksActive = false;
         Coins(1234);
         Assert.Equal("1234", Label("totalAchievedCoins"));
         Assert.Equal(0.5f, O("topSpeed").GetComponent<Image>().fillAmount);

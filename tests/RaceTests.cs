@@ -242,6 +242,9 @@ public class RaceTests : Game
         Do("click videoNoBtn", "click freeCoinsBackBtn", "click rateUsBtn", "click moreGamesBtn");
         Assert.Contains("open URL: https://play.google.com/store/apps/details?id=com.example.driftcar", Printed);
         Assert.Contains("open URL: https://play.google.com/store/search?q=example%20studio&hl=en", Printed);
+        Do("click homeBtn", "wait 0.1");
+        Assert.Equal(0, AudioListener.volume);
+        Assert.False(Menu.musicFlag);
     }
 
     [Fact]
