@@ -111,6 +111,8 @@ public static class Commands
         if (t.localScale.ToString() != "(1, 1, 1)") line += " scale " + t.localScale;
         if (t.rotation.eulerAngles.ToString() != "(0, 0, 0)") line += " turned " + t.rotation.eulerAngles;
         if (o.GetComponent<Button>() is Button b) line += b.enabled ? " [button]" : " [button off]";
+        if (selectionSceneScript.instance is selectionSceneScript m && m.myCars.IndexOf(o) is int car && car >= 0) line += " paint " + m.carMaterials[car].color;
+        if (o.GetComponent<AudioSource>() is AudioSource a && a.isPlaying) line += " playing";
         Console.WriteLine(line);
         for (int i = 0; i < t.childCount; i++) Show(t.GetChild(i).gameObject, indent + "  ");
     }

@@ -28,10 +28,10 @@ public static class Ui
         return t;
     }
 
-    public static Image Bar(string name, GameObject parent, float fill = 0)
+    public static Image Bar(string name, GameObject parent)
     {
         var i = Add<Image>(name, parent);
-        i.fillAmount = fill;
+        i.fillAmount = 0;
         return i;
     }
 

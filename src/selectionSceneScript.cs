@@ -196,10 +196,12 @@ public class selectionSceneScript : MonoBehaviour
         if(!GameManager.isSteeringModeControlling)
         {
             this.controllerBtn.GetComponent<Image>().sprite = this.carControlUsingSensor;
+            this.steeringFlag = false;
         }
         else
         {
             this.controllerBtn.GetComponent<Image>().sprite = this.carControlUsingButtons;
+            this.steeringFlag = true;
         }
         if (!GameManager.isSkidmarksActive)
         {
@@ -559,7 +561,7 @@ public class selectionSceneScript : MonoBehaviour
     public void nextBtnFun_Tracks()
     {
         clickSound.Play();
-        buyBtn.GetComponent<Button>().enabled = false;
+        buyBtn_Tracks.GetComponent<Button>().enabled = false;
         next_Tracks.GetComponent<Button>().enabled = false;
         iTween.MoveTo(myTracks[index_Track], iTween.Hash("x", -150f,
             "time", 0.5f, "easetype", iTween.EaseType.linear, "islocal", true));
@@ -588,7 +590,7 @@ public class selectionSceneScript : MonoBehaviour
     public void backBtnFun_Tracks()
     {
         clickSound.Play();
-        buyBtn.GetComponent<Button>().enabled = false;
+        buyBtn_Tracks.GetComponent<Button>().enabled = false;
         next_Tracks.GetComponent<Button>().enabled = false;
         Debug.Log("Clicked");
         iTween.MoveTo(myTracks[index_Track], iTween.Hash("x", 150f,

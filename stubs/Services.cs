@@ -41,7 +41,7 @@ public class NPSharing
 
 namespace GameAnalyticsSDK
 {
-    public enum GAProgressionStatus { Undefined, Start, Complete, Fail }
+    public enum GAProgressionStatus { Start }
 
     public static class GameAnalytics
     {

@@ -108,7 +108,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+        FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
         FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64
     }
 
@@ -137,7 +137,7 @@ namespace UnityEngine
         public RenderMode renderMode = RenderMode.ScreenSpaceCamera;
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera }
 
     public class AudioSource : Behaviour
     {
@@ -179,7 +179,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { Escape }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
     public struct Touch
     {
@@ -251,6 +251,7 @@ namespace UnityEngine
         internal static int sceneId, frame;
         internal static bool building;
         static float fixedTime;
+        static double clock;
         static AsyncOperation loading;
 
         public static string scene { get; private set; }
@@ -296,7 +297,7 @@ namespace UnityEngine
             touches = frameTouches ?? new Touch[0];
             keys.Clear(); keys.AddRange(heldKeys);
             frame++;
-            Time.time += Time.deltaTime;
+            Time.time = (float)(clock += Time.deltaTime);
             foreach (var a in later.ToList()) { later.Remove(a); a(); }
             foreach (var b in Live())
                 if (!b.started) { b.started = true; if (Send(b, "Start") is IEnumerator e) b.StartCoroutine(e); }

@@ -179,7 +179,9 @@ public class MenuTests : Game
     public void BuyingATrackStoresTheNewBalanceOrShowsTheExcuse()
     {
         Coins(6000);
-        Do("click next", "click nextBtn_Tracks", "wait 1", "click nextBtn_Tracks", "wait 1", "click buyBtn_Tracks", "click trackYesBtn");
+        Do("click next", "click nextBtn_Tracks", "wait 1", "click nextBtn_Tracks");
+        Assert.False(Pressable("buyBtn_Tracks"));
+        Do("wait 1", "click buyBtn_Tracks", "click trackYesBtn");
         Assert.True(Shown("excusedDialog"));
         Do("click excusedOkBtn", "click backBtn_Tracks", "wait 1", "click trackYesBtn", "wait 1");
         Assert.Equal("1000", Label("totalAchievedCoins"));
@@ -205,6 +207,9 @@ public class MenuTests : Game
         Race();
         Assert.Equal(0, AudioListener.volume);
         Assert.True(RCC_Settings.Instance.useAccelerometerForSteering);
+        Do("key escape", "wait 2", "click settingsBtn", "click controllerBtn");
+        Assert.Equal("carControlUsingButtons", O("controllerBtn").GetComponent<Image>().sprite.name);
+        Assert.True(GameManager.isSteeringModeControlling);
     }
 
     [Fact]
