@@ -49,6 +49,7 @@ public static partial class Scenes
         Obj("freeCoinsIcon", m.freeCoinsBtn);
         Btn("rateUsBtn", canvas, m.rateUsFun);
         Btn("shareBtn", canvas, m.shareBtnFun);
+        Btn("homeBtn", canvas, m.homeBtnFun);
         Btn("removeAdsBtn", canvas, m.removeAdsBtn);
 
         var carCanvas = m.CarSelectionCanvas = Obj("CarSelectionCanvas", canvas);

@@ -22,6 +22,7 @@ public abstract class Game
     }
 
     protected string Printed => output.ToString();
+    protected int Count(string text) => Printed.Split(text).Length - 1;
     protected static selectionSceneScript Menu => selectionSceneScript.instance;
 
     protected static void Do(params string[] lines)

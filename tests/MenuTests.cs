@@ -1,4 +1,4 @@
-// Jobs 1-9 and 11-15: the splash and the menu, then the rules they rest on.
+// Jobs 1-9, 11-15 and 27: the splash and the menu, then the rules they rest on.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -123,6 +123,12 @@ public class MenuTests : Game
         Assert.True(Pressable("next"));
         Do("click next", "click nextBtn_Tracks", "wait 1");
         Assert.Equal("4000", Label("totalAchievedCoins"));
+        Do("click homeBtn");
+        Assert.True(Shown("LoadingDailog"));
+        Do("wait 0.1", "click nextBtn", "wait 1", "click nextBtn", "wait 1");
+        Assert.Equal(3, Count("scene loaded: selectionScene"));
+        Assert.Equal("4000", Label("totalAchievedCoins"));
+        Assert.True(Pressable("next") && !Pressable("buyBtn"));
     }
 
     [Fact]

@@ -11,7 +11,6 @@ public class RaceTests : Game
     {
         foreach (var n in checkpoints) Do("trigger exit carDirection checkpoint" + n, "wait 0.1");
     }
-    int Count(string text) => Printed.Split(text).Length - 1;
 
     [Fact]
     public void StartingTheRaceShowsTheLoadingBarAndOpensTheChosenTrack()
