@@ -112,7 +112,8 @@ public class CarControllingScript : MonoBehaviour {
 		asyncLevelLoad =		SceneManager.LoadSceneAsync (LevelName);
 		yield return asyncLevelLoad;
 	}
-	void FixedUpdate ()
+	// LateUpdate runs while timeScale is 0, so the bar also moves on a load from the pause menu.
+	void LateUpdate ()
 	{
 		if (asyncLevelLoad != null) 
 		{
@@ -134,10 +135,10 @@ public class CarControllingScript : MonoBehaviour {
 			ConsoliAds.Instance.ShowInterstitial(2);
 		}
 
-		// The setting toggles treat each option as currently on from here.
-		musicFlag = true;
-		steeringFlag = true;
-		skidMarksFlag = true;
+		// The setting toggles start from the stored choices.
+		musicFlag = GameManager.volumeFlag;
+		steeringFlag = GameManager.isSteeringModeControlling;
+		skidMarksFlag = GameManager.isSkidmarksActive;
 		// Set last. While it is 0, the WaitForSeconds coroutines in this class stall.
 		Time.timeScale=0;
 	}
@@ -389,7 +390,7 @@ public class CarControllingScript : MonoBehaviour {
 		 
 		this.RCC_Camera.GetComponent<RCC_Camera> ().TPSDistance = 6f;
 		yield return new WaitForSeconds (1f);
-		GameAnalyticsSDK.GameAnalytics.NewProgressionEvent (GameAnalyticsSDK.GAProgressionStatus.Start,selectionSceneScript.instance.trackNames[selectionSceneScript.instance.index_Track] + " Track Completed!");
+		GameAnalyticsSDK.GameAnalytics.NewProgressionEvent (GameAnalyticsSDK.GAProgressionStatus.Complete,selectionSceneScript.instance.trackNames[selectionSceneScript.instance.index_Track] + " Track Completed!");
 		
 		if(PlayerPrefs.GetInt ("RemoveAds")==0)
 		{

@@ -176,7 +176,7 @@ public class DriftTimeCalculations : MonoBehaviour
         {
             driftText.color = Color.red;
         }
-        else
+        else if (points < 200)
         {
             driftText.color = Color.white;
         }

@@ -78,7 +78,7 @@ public class SwipeDetector : MonoBehaviour
 
     void Update()
     {
-        myCamera.transform.Translate(myCar.transform.position * Time.deltaTime * 0.1f);
+        myCamera.transform.position = new Vector3(myCar.transform.position.x, myCar.transform.position.y, myCamera.transform.position.z);
         foreach (Touch touch in Input.touches)
         {
             if (touch.phase == TouchPhase.Began)
@@ -141,8 +141,9 @@ public class SwipeDetector : MonoBehaviour
                     // integer, ties to even.
                     previousRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z);
                     currentRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z + 90f);
-                    myCar.transform.Rotate(0f, 0f, currentRotation);
-                    upFlag = false;
+                    myCar.transform.Rotate(0f, 0f, currentRotation - previousRotation);
+                    // The lock pair's two forces cancel, so only the swiped direction drives the car.
+                    upFlag = true;
                     downFlag = false;
                     leftFlag = true;
                     rightFlag = true;
@@ -159,9 +160,9 @@ public class SwipeDetector : MonoBehaviour
                     OnSwipeDown();
                     previousRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z);
                     currentRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z - 90f);
-                    myCar.transform.Rotate(0f, 0f, currentRotation);
+                    myCar.transform.Rotate(0f, 0f, currentRotation - previousRotation);
                     upFlag = false;
-                    downFlag = false;
+                    downFlag = true;
                     leftFlag = true;
                     rightFlag = true;
                 }
@@ -187,9 +188,9 @@ public class SwipeDetector : MonoBehaviour
                     OnSwipeRight();
                     previousRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z);
                     currentRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z - 90f);
-                    myCar.transform.Rotate(0f, 0f, currentRotation);
+                    myCar.transform.Rotate(0f, 0f, currentRotation - previousRotation);
                     leftFlag = false;
-                    rightFlag = false;
+                    rightFlag = true;
                     upFlag = true;
                     downFlag = true;
                 }
@@ -205,8 +206,8 @@ public class SwipeDetector : MonoBehaviour
                     OnSwipeLeft();
                     previousRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z);
                     currentRotation = System.Convert.ToInt32(myCar.transform.rotation.eulerAngles.z + 90f);
-                    myCar.transform.Rotate(0f, 0f, currentRotation);
-                    leftFlag = false;
+                    myCar.transform.Rotate(0f, 0f, currentRotation - previousRotation);
+                    leftFlag = true;
                     rightFlag = false;
                     upFlag = true;
                     downFlag = true;

@@ -42,9 +42,9 @@ public class digitalClockScript : MonoBehaviour
                 min = 0;
                 hours = int.Parse(hoursText.text);
                 hours = hours + 1;
+                hoursText.text = hours.ToString();
             }
             minutesText.text = min.ToString();
-            hoursText.text = hours.ToString();
         }
     }
 }

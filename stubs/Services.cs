@@ -41,7 +41,7 @@ public class NPSharing
 
 namespace GameAnalyticsSDK
 {
-    public enum GAProgressionStatus { Start }
+    public enum GAProgressionStatus { Start, Complete }
 
     public static class GameAnalytics
     {

@@ -308,6 +308,7 @@ namespace UnityEngine
                     if (o.GetComponent<Rigidbody2D>() is Rigidbody2D body) o.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
             }
             foreach (var b in Live()) Send(b, "Update");
+            foreach (var b in Live()) Send(b, "LateUpdate");
             foreach (var r in routines.ToList())
                 if (routines.Contains(r) && r.frame < frame && (r.wait is AsyncOperation op ? op.isDone : Time.time >= r.until)) Advance(r);
             foreach (var i in invokes.ToList())

@@ -18,6 +18,8 @@ public class OtherSceneTests : Game
         var velocity = O("car2D").GetComponent<Rigidbody2D>().velocity;
         Do("wait 0.5");
         Assert.Equal(velocity.x, O("car2D").GetComponent<Rigidbody2D>().velocity.x, 3);
+        Assert.True(O("car2D").GetComponent<Rigidbody2D>().velocity.y > velocity.y);
+        Assert.Equal(O("car2D").transform.position, O("camera").transform.position);
     }
 
     [Fact]
@@ -28,7 +30,7 @@ public class OtherSceneTests : Game
         Assert.Equal(90, TurnZ);
         Do("swipe 300 100 100 100", "swipe 100 100 300 100");
         Assert.Equal("Swipe Left", Label("swipeTextBox"));
-        Assert.Equal(270, TurnZ);
+        Assert.Equal(180, TurnZ);
     }
 
     [Fact]

@@ -120,7 +120,7 @@ public class RaceTests : Game
         Race();
         Do("skid on", "wait 5");
         Assert.Equal("SUPERB!", Label("rewardedText"));
-        Assert.Equal(Color.white, O("driftText").GetComponent<Text>().color);
+        Assert.Equal(new Color(0, 255, 0, 255), O("driftText").GetComponent<Text>().color);
         Do("trigger enter wallSensor boundary", "wait 0.5");
         Assert.Equal(Color.red, O("driftText").GetComponent<Text>().color);
         Do("skid off", "wait 0.1");
@@ -191,7 +191,7 @@ public class RaceTests : Game
         Assert.Equal(int.Parse(Label("totaledgeCoins")) + drift, earned);
         Assert.Equal(1000 + earned, PlayerPrefs.GetInt("myGameCoins"));
         Assert.Equal((1000 + earned).ToString(), Label("totalAchievedCoins_Pause"));
-        Assert.Contains("analytics: Start Classic Track Completed!", Printed);
+        Assert.Contains("analytics: Complete Classic Track Completed!", Printed);
         Assert.Contains("ad: interstitial 3", Printed);
         Assert.Equal((RigidbodyConstraints)126, O("car0").GetComponent<Rigidbody>().constraints);
     }
