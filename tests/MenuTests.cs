@@ -1,4 +1,4 @@
-// Jobs 1-9, 11-15 and 27: the splash and the menu, then the rules they rest on.
+// The splash and the menu, then the rules they rest on.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

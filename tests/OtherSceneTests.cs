@@ -1,4 +1,4 @@
-// Jobs 25 and 26: the swipe-steered 2D car and the level carousel, each reached with `load`.
+// The swipe-steered 2D car and the level carousel, each reached with `load`.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

@@ -1,4 +1,4 @@
-// Jobs 10 and 16-24: from the menu into a track, then the race's rules.
+// From the menu into a track, then the race's rules.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
