@@ -375,8 +375,8 @@ public class CarControllingScript : MonoBehaviour {
 		totaledgeCoins.text = DriftTimeCalculations.instance.totalAchievedEdgePoints.text;
 		// Range with ints excludes the max, giving 200 to 299. Example: 150 edge coins + 250 drift
 		// = 400 earned; a stored 1000 becomes 1400.
-		int drftCoins = UnityEngine.Random.Range (200,300);
-		totalDriftCoins.text = drftCoins.ToString ();
+		int driftCoins = UnityEngine.Random.Range (200,300);
+		totalDriftCoins.text = driftCoins.ToString ();
 		// int.Parse throws FormatException if any of these labels holds other than a plain
 		// integer.
 		totalCoinsEarned.text = (int.Parse (totaledgeCoins.text) + int.Parse (totalDriftCoins.text)).ToString ();
